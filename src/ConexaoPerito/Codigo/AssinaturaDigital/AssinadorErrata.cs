@@ -256,14 +256,14 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
             DirectoryInfo dir = new DirectoryInfo(path + String.Format("\\temp"));
             FileInfo[] files = dir.GetFiles();
             foreach (FileInfo file in files) {
-                if (!verificaArquivoEmProcesso((path + @"\") + file)) {
+                if (!verificaArquivoEmProcesso(file.FullName)) {
                     file.Delete();
                 }
             }
             DirectoryInfo dirAppdata = new DirectoryInfo(path);
             FileInfo[] filesAppData = dirAppdata.GetFiles();
             foreach (FileInfo file in filesAppData) {
-                if (!verificaArquivoEmProcesso((path + @"\") + file)) {
+                if (!verificaArquivoEmProcesso(file.FullName)) {
                     file.Delete();
                 }
             }

@@ -1,5 +1,3 @@
-using ConexaoPerito.Codigo.AssinaturaDigital.ExternalSignature;
-using ConexaoPerito.Codigo.AssinaturaDigital.Requisicao;
 using ConexaoPerito.ConexaoPeritoServico;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
