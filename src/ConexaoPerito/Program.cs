@@ -12,6 +12,9 @@ namespace ConexaoPerito
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // Under Mono a blocking service call waits for work that the client posts to the
+            // current synchronization context; with the UI thread's context it would never run.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
 
             // Os assinadores baixam e gravam os PDFs nesta pasta.
             Directory.CreateDirectory(Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito") + @"\temp");

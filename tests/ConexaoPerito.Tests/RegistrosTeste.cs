@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.IO;
 using ConexaoPerito.Codigo;
 using ConexaoPerito.Codigo.AssinaturaDigital;
@@ -28,26 +27,25 @@ namespace ConexaoPerito.Tests
         [Fact]
         public void DadosCarimboLeAConfiguracao()
         {
-            string arquivo = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
-            string original = File.ReadAllText(arquivo);
+            // The setting is read in an application domain of its own, with its own config file.
+            string configuracao = Path.Combine(Apoio.PastaTemporaria(), "carimbo.config");
+            File.WriteAllText(configuracao, "<configuration><appSettings><add key=\"talsalia.conexaoperito.assinatura.carimbo\" value=\"LLX=10; llx=20 ;imagem=sim=nao; ury=abc\" /></appSettings></configuration>");
+            var dominio = AppDomain.CreateDomain("carimbo", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = configuracao });
             try
             {
-                var configuracao = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = arquivo }, ConfigurationUserLevel.None);
-                configuracao.AppSettings.Settings.Add("talsalia.conexaoperito.assinatura.carimbo", "LLX=10; llx=20 ;imagem=sim=nao; ury=abc");
-                configuracao.Save();
-                ConfigurationManager.RefreshSection("appSettings");
-                var dados = new DadosCarimbo();
-
-                Assert.Equal(20, dados.llx);
-                Assert.False(dados.imagem);
-                Assert.Equal(150, dados.ury);
-                Assert.Equal(0, dados.lly);
+                dominio.DoCallBack(leDadosCarimbo);
+                Assert.Equal(new object[] { 20, false, 150, 0 }, (object[])dominio.GetData("valores"));
             }
             finally
             {
-                File.WriteAllText(arquivo, original);
-                ConfigurationManager.RefreshSection("appSettings");
+                AppDomain.Unload(dominio);
             }
+        }
+
+        private static void leDadosCarimbo()
+        {
+            var dados = new DadosCarimbo();
+            AppDomain.CurrentDomain.SetData("valores", new object[] { dados.llx, dados.imagem, dados.ury, dados.lly });
         }
     }
 }
