@@ -1,7 +1,11 @@
 // Stand-in for X509Certificate2UI and X509SelectionFlag (System.Security.dll), whose
 // SelectFromCollection throws NotImplementedException under Mono. Compiled into the program only
 // where the OS is not Windows; a Windows build keeps the real dialog.
+using System.IO;
 using System.Windows.Forms;
+using Org.BouncyCastle.Asn1.Pkcs;
+using Org.BouncyCastle.Pkcs;
+using Org.BouncyCastle.Security;
 
 namespace System.Security.Cryptography.X509Certificates
 {
@@ -37,9 +41,30 @@ namespace System.Security.Cryptography.X509Certificates
 
                 if (form.ShowDialog() == DialogResult.OK)
                     foreach (ListViewItem item in lista.SelectedItems)
-                        escolhidos.Add((X509Certificate2)item.Tag);
+                        escolhidos.Add(copia((X509Certificate2)item.Tag));
             }
             return escolhidos;
+        }
+
+        /// <summary>
+        /// An independent copy of a certificate with an RSA private key. Under Mono the store's
+        /// certificates hand out one shared key object, which the signer disposes after use (on
+        /// Windows each call gets a key of its own); the copy keeps the store's key usable for
+        /// the next signing.
+        /// </summary>
+        private static X509Certificate2 copia(X509Certificate2 certificado)
+        {
+            var chave = certificado.HasPrivateKey ? certificado.PrivateKey as RSA : null;
+            if (chave == null)
+                return certificado;
+
+            var pkcs12 = new Pkcs12StoreBuilder().SetCertAlgorithm(PkcsObjectIdentifiers.PbeWithShaAnd3KeyTripleDesCbc).Build();
+            pkcs12.SetKeyEntry("chave", new AsymmetricKeyEntry(DotNetUtilities.GetRsaKeyPair(chave.ExportParameters(true)).Private), new[] { new X509CertificateEntry(DotNetUtilities.FromX509Certificate(certificado)) });
+            using (var saida = new MemoryStream())
+            {
+                pkcs12.Save(saida, "copia".ToCharArray(), new SecureRandom());
+                return new X509Certificate2(saida.ToArray(), "copia", X509KeyStorageFlags.Exportable);
+            }
         }
     }
 }

@@ -58,7 +58,7 @@ namespace ConexaoPerito
             return grid;
         }
 
-        public void carregaListas()
+        private void carregaListas()
         {
             try
             {
@@ -76,7 +76,7 @@ namespace ConexaoPerito
             return new FileInfo(Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito") + @"\temp\" + nome);
         }
 
-        public void assinaLaudoSelecionado()
+        private void assinaLaudoSelecionado()
         {
             if (!(gridLaudos.CurrentRow?.DataBoundItem is ListaAssinaturaModel linha))
                 return;
@@ -97,7 +97,7 @@ namespace ConexaoPerito
             carregaListas();
         }
 
-        public void assinaErrataSelecionada()
+        private void assinaErrataSelecionada()
         {
             if (!(gridErratas.CurrentRow?.DataBoundItem is ListaAssinaturaModel linha))
                 return;

@@ -23,6 +23,20 @@ namespace ConexaoPerito.Tests
     {
         private static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
 
+        /// <summary>The CN of a certificate in the tests' store that belongs to no user.</summary>
+        public const string SemCadastro = "PERITO SEM CADASTRO";
+
+        static Apoio()
+        {
+            // The tests' own Mono certificate store, with the sample users' certificates. Mono
+            // fixes the store's folder at the first certificate operation of the process, so this
+            // runs before any test touches a certificate.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", PastaTemporaria());
+            string script = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/certificados.sh"));
+            Executa("bash", "\"" + script + "\"");
+            Executa("bash", "\"" + script + "\" \"" + SemCadastro + "\"");
+        }
+
         public static string PastaTemporaria()
         {
             string pasta = Path.Combine(Path.GetTempPath(), "cp-testes-" + Guid.NewGuid().ToString("N"));
@@ -57,12 +71,9 @@ namespace ConexaoPerito.Tests
         }
 
         /// <summary>Runs a command and returns its standard output; throws when it fails.</summary>
-        public static string Executa(string programa, string argumentos, IDictionary<string, string> ambiente = null)
+        public static string Executa(string programa, string argumentos)
         {
             var info = new ProcessStartInfo(programa, argumentos) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            if (ambiente != null)
-                foreach (var item in ambiente)
-                    info.EnvironmentVariables[item.Key] = item.Value;
             using (var processo = Process.Start(info))
             {
                 string saida = processo.StandardOutput.ReadToEnd();

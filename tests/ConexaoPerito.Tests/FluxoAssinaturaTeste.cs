@@ -15,24 +15,18 @@ namespace ConexaoPerito.Tests
 {
     /// <summary>
     /// The signing jobs as the main window joins them, against the service stand-in, with the
-    /// sample users' test certificates in a Mono store of the tests' own. The stand-in starts once
+    /// sample users' test certificates in the tests' own store (see Apoio). The stand-in starts once
     /// for the whole run (Mono's service host does not take a restart in one process well), so each
     /// test works on documents that no other test changes.
     /// </summary>
     public class FluxoAssinaturaTeste
     {
-        private const string Ana = "ANA PAULA SOUZA", Bruno = "BRUNO COSTA LIMA", SemCadastro = "PERITO SEM CADASTRO";
+        private const string Ana = "ANA PAULA SOUZA", Bruno = "BRUNO COSTA LIMA", SemCadastro = Apoio.SemCadastro;
 
         static FluxoAssinaturaTeste()
         {
             // As Program.Main does, so that the service calls made beside forms do not hang.
             System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
-            // Mono reads the user store's folder once, so this is set before any store is opened.
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Apoio.PastaTemporaria());
-            string script = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/certificados.sh"));
-            var ambiente = new Dictionary<string, string> { { "XDG_CONFIG_HOME", Environment.GetEnvironmentVariable("XDG_CONFIG_HOME") } };
-            Apoio.Executa("bash", "\"" + script + "\"", ambiente);
-            Apoio.Executa("bash", "\"" + script + "\" \"" + SemCadastro + "\"", ambiente);
             servidor::ConexaoPeritoServidor.Servidor.Iniciar();
         }
 
