@@ -38,12 +38,9 @@ namespace ConexaoPeritoServidor
             var dir = AppDomain.CurrentDomain.BaseDirectory;
             var s = new Servidor { Estado = Estado.Carregar(arquivoDados ?? Path.Combine(dir, "dados.xml")) };
 
-            // The client's App.config is this exe's config; when running in-process (tests), read
-            // that file beside the assembly, else fall back to the host process's own config.
-            var arquivoConfig = Path.Combine(dir, "ConexaoPeritoServidor.exe.config");
-            var cfg = File.Exists(arquivoConfig)
-                ? ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = arquivoConfig }, ConfigurationUserLevel.None)
-                : ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            // The client's App.config is this exe's config; it is read from beside the assembly,
+            // which also serves when the tests host the service in their own process.
+            var cfg = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = Path.Combine(dir, "ConexaoPeritoServidor.exe.config") }, ConfigurationUserLevel.None);
             s.EnderecoServico = ServiceModelSectionGroup.GetSectionGroup(cfg).Client.Endpoints[0].Address.ToString();
             s.UrlUpload = cfg.AppSettings.Settings["urlConexaoPeritoHttp"].Value;
 

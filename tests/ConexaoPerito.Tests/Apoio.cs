@@ -1,3 +1,5 @@
+extern alias servidor;
+
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -10,6 +12,7 @@ using Org.BouncyCastle.Asn1.Cms;
 using Org.BouncyCastle.Cms;
 using Org.BouncyCastle.Utilities.Encoders;
 using Org.BouncyCastle.X509.Store;
+using Pdf = servidor::ConexaoPeritoServidor.Pdf;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -47,27 +50,9 @@ namespace ConexaoPerito.Tests
         /// <summary>A two-page PDF, one portrait A4 page and one landscape page, with a classic xref.</summary>
         public static byte[] PdfDuasPaginas()
         {
-            const string conteudo = "BT /F1 12 Tf 72 500 Td (Laudo) Tj ET";
-            var objetos = new[] {
-                "<< /Type /Catalog /Pages 2 0 R >>",
-                "<< /Type /Pages /Kids [3 0 R 4 0 R] /Count 2 >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Contents 5 0 R /Resources << /Font << /F1 6 0 R >> >> >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 842 595] /Contents 5 0 R /Resources << /Font << /F1 6 0 R >> >> >>",
-                "<< /Length " + conteudo.Length + " >>\nstream\n" + conteudo + "\nendstream",
-                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>" };
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var posicoes = new List<int>();
-            for (int i = 0; i < objetos.Length; i++)
-            {
-                posicoes.Add(pdf.Length);
-                pdf.Append(i + 1).Append(" 0 obj\n").Append(objetos[i]).Append("\nendobj\n");
-            }
-            int xref = pdf.Length;
-            pdf.Append("xref\n0 ").Append(objetos.Length + 1).Append("\n0000000000 65535 f \n");
-            foreach (int posicao in posicoes)
-                pdf.Append(posicao.ToString("D10")).Append(" 00000 n \n");
-            pdf.Append("trailer\n<< /Size ").Append(objetos.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return Latin1.GetBytes(pdf.ToString());
+            return Pdf.Gerar(new[] {
+                new Pdf.Pagina { Largura = 595, Altura = 842, Linhas = new[] { "Laudo" } },
+                new Pdf.Pagina { Largura = 842, Altura = 595, Linhas = new[] { "Anexo" } } });
         }
 
         /// <summary>Runs a command and returns its standard output; throws when it fails.</summary>
