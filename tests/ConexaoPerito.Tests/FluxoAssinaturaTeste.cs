@@ -27,6 +27,8 @@ namespace ConexaoPerito.Tests
         {
             // As Program.Main does, so that the service calls made beside forms do not hang.
             System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+            // The tests' certificate store is complete before the service's threads start.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Apoio).TypeHandle);
             servidor::ConexaoPeritoServidor.Servidor.Iniciar();
         }
 
