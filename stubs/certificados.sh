@@ -5,6 +5,7 @@
 # CurrentUser), which lives under $XDG_CONFIG_HOME/.mono, else ~/.config/.mono.
 # Usage: stubs/certificados.sh            # one certificate per user in dados.xml
 #        stubs/certificados.sh "SOME CN"  # certificates for the given CNs instead (e.g. one that matches no user)
+#        stubs/certificados.sh "/CN=SOME CN"  # an argument that starts with "/" is the whole subject
 set -euo pipefail
 
 dados="$(cd "$(dirname "$0")" && pwd)/ConexaoPeritoServidor/dados.xml"
@@ -21,17 +22,19 @@ trap 'rm -rf "$tmp"' EXIT
 
 instalados=$(certmgr -list -c My 2>/dev/null || true)
 for nome in "${nomes[@]}"; do
-  if grep -Fqx "  Subject Name:  C=BR, O=ConexaoPerito Teste, OU=Perito, CN=$nome" <<<"$instalados"; then
-    echo "já instalado: CN=$nome"
+  assunto="/C=BR/O=ConexaoPerito Teste/OU=Perito/CN=$nome"
+  [[ $nome == /* ]] && assunto=$nome
+  if grep -Fqx "  Subject Name:  $(sed 's|^/||; s|/|, |g' <<<"$assunto")" <<<"$instalados"; then
+    echo "já instalado: $assunto"
     continue
   fi
   openssl req -x509 -newkey rsa:2048 -nodes -sha256 -days 1095 -utf8 \
-    -subj "/C=BR/O=ConexaoPerito Teste/OU=Perito/CN=$nome" \
+    -subj "$assunto" \
     -keyout "$tmp/k.pem" -out "$tmp/c.pem" 2>/dev/null
   openssl x509 -in "$tmp/c.pem" -outform DER -out "$tmp/c.cer"
   openssl pkcs12 -export -in "$tmp/c.pem" -inkey "$tmp/k.pem" -passout "pass:$senha" \
     -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -out "$tmp/c.pfx"
   certmgr -add -c My "$tmp/c.cer" >/dev/null
   certmgr -importKey -c -p "$senha" My "$tmp/c.pfx" >/dev/null
-  echo "instalado: CN=$nome ($(openssl x509 -in "$tmp/c.pem" -noout -fingerprint -sha1 | cut -d= -f2 | tr -d :))"
+  echo "instalado: $assunto ($(openssl x509 -in "$tmp/c.pem" -noout -fingerprint -sha1 | cut -d= -f2 | tr -d :))"
 done

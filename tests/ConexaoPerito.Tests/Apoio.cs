@@ -29,6 +29,9 @@ namespace ConexaoPerito.Tests
         /// <summary>The CN of a certificate in the tests' store that belongs to no user.</summary>
         public const string SemCadastro = "PERITO SEM CADASTRO";
 
+        /// <summary>The subject of a user's certificate that holds only its CN.</summary>
+        public const string SoCN = "CN=CARLA MENDES ROCHA";
+
         static Apoio()
         {
             // The tests' own Mono certificate store, with the sample users' certificates. Mono
@@ -37,7 +40,7 @@ namespace ConexaoPerito.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", PastaTemporaria());
             string script = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/certificados.sh"));
             Executa("bash", "\"" + script + "\"");
-            Executa("bash", "\"" + script + "\" \"" + SemCadastro + "\"");
+            Executa("bash", "\"" + script + "\" \"" + SemCadastro + "\" \"/" + SoCN + "\"");
         }
 
         public static string PastaTemporaria()

@@ -101,19 +101,35 @@ namespace ConexaoPerito.Tests
             }
         }
 
-        [Fact]
-        public void RelatorAssinaErrata()
+        /// <summary>Downloads and signs the user's single pending errata as FrmPrincipal does.</summary>
+        private void assinaErrata(string certificado)
         {
-            var linha = Aplicacao.conexaoPeritoWcf.listaAssinaturasErratasPendentesNovo("", "ana", "ana123").Single();
+            var linha = Aplicacao.conexaoPeritoWcf.listaAssinaturasErratasPendentesNovo("", Aplicacao.usuario.login, Aplicacao.usuario.senha).Single();
             var assinador = new AssinadorErrata(new FrmPrincipal());
             var arquivo = new FileInfo(Path.Combine(pastaTemp, "Errata " + linha.LER_ID + ".pdf"));
             assinador.baixaErrata(linha.LER_ID, arquivo);
-            using (new Respondedor(Ana, mensagens))
+            using (new Respondedor(certificado, mensagens))
                 assinador.getListaCertificados(linha.LER_ID, arquivo, linha.LPE_RELATOR);
+        }
 
-            Assert.Single(Apoio.AssinaturasValidas(Aplicacao.conexaoPeritoWcf.buscaPdfErrataPorLER_ID(linha.LER_ID)));
+        [Fact]
+        public void PeritoERelatorAssinamErrata()
+        {
+            // A certificate whose subject is only its CN, and a temp file that another program holds open.
+            loga("carla", "carla123");
+            string aberto = Path.Combine(pastaTemp, "aberto.pdf");
+            using (new FileStream(aberto, FileMode.Create, FileAccess.Write, FileShare.None))
+                assinaErrata(Apoio.SoCN);
+            Assert.Equal(new[] { aberto }, Directory.GetFiles(pastaTemp));
+            File.Delete(aberto);
+
+            loga("ana", "ana123");
+            assinaErrata(Ana);
+
+            Assert.Equal(2, Apoio.AssinaturasValidas(Aplicacao.conexaoPeritoWcf.buscaPdfErrataPorLER_ID(501)).Count);
             Assert.Empty(Directory.GetFiles(pastaTemp));
             Assert.Empty(Aplicacao.conexaoPeritoWcf.listaAssinaturasErratasPendentesNovo("", "ana", "ana123"));
+            Assert.Empty(Aplicacao.conexaoPeritoWcf.listaAssinaturasErratasPendentesNovo("", "carla", "carla123"));
         }
 
         [Fact]
@@ -127,6 +143,18 @@ namespace ConexaoPerito.Tests
             Assert.Null(assinaLaudo(103, null));
             Assert.Contains("Operação cancelada", mensagens);
             Assert.Contains(laudosPendentes(), l => l.REQ_ID == 103);
+
+            // An error after the signed copy is opened (no such report on the service) releases
+            // it, so the cleanup can delete it.
+            mensagens.Clear();
+            var assinador = new AssinadorLaudo(new FrmPrincipal());
+            var arquivo = new FileInfo(Path.Combine(pastaTemp, "Laudo 103.pdf"));
+            assinador.baixaLaudo(103, arquivo);
+            using (new Respondedor(Bruno, mensagens))
+                Assert.Null(assinador.getListaCertificados(999, arquivo, true));
+            Assert.Contains("Erro", mensagens);
+            assinador.excluiPdF();
+            Assert.Empty(Directory.GetFiles(pastaTemp));
         }
 
         [Fact]
@@ -159,7 +187,7 @@ namespace ConexaoPerito.Tests
             foreach (string etapa in new[] { "buscaPorAssinaturaFuncionario", "buscaPorListaReq_id", "verificaCarimboLaudo", "buscaTodasAssinaturasLaudo", "visualizaLaudoAssinado", "buscaPdfPorReq_id", "LaudoAssinadoPerito" })
                 Assert.Contains("[ETAPA] " + etapa, log);
             Assert.Contains("[DIAGNOSTICO] Fim", log);
-            Assert.DoesNotContain(laudosPendentes(), l => l.REQ_ID == 103);
+            Assert.Contains(laudosPendentes(), l => l.REQ_ID == 103);
         }
     }
 }

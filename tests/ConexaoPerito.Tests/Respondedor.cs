@@ -8,7 +8,7 @@ namespace ConexaoPerito.Tests
 {
     /// <summary>
     /// Answers the program's dialogs while a test runs on this thread: picks the certificate with
-    /// the given CN in the certificate picker (or cancels it when that is null) and closes every
+    /// the given CN or subject in the certificate picker (or cancels it when that is null) and closes every
     /// message box, adding its caption to the given list.
     /// </summary>
     internal sealed class Respondedor : IDisposable
@@ -33,7 +33,10 @@ namespace ConexaoPerito.Tests
                 if (lista != null)
                 {
                     foreach (ListViewItem item in lista.Items)
-                        item.Selected = ((X509Certificate2)item.Tag).GetNameInfo(X509NameType.SimpleName, false) == certificado;
+                    {
+                        var cert = (X509Certificate2)item.Tag;
+                        item.Selected = cert.GetNameInfo(X509NameType.SimpleName, false) == certificado || cert.Subject == certificado;
+                    }
                     form.DialogResult = lista.SelectedItems.Count > 0 ? DialogResult.OK : DialogResult.Cancel;
                 }
                 else

@@ -40,10 +40,10 @@ namespace ConexaoPerito.Codigo {
         }
         public DadosCarimbo() {
             // The setting is a list of "name=value" items joined by ';'. Empty items are skipped,
-            // and names are lower-cased so lookups ignore case.
+            // and names are trimmed and lower-cased so lookups ignore spaces and case.
             foreach (string texto in getTextoConfig().Split(';').Where(p => !string.IsNullOrWhiteSpace(p)).Select(p => p.Trim())) {
                 string[] partes = texto.Split('=');
-                string nome = nomeItem(partes).ToLower();
+                string nome = nomeItem(partes).Trim().ToLower();
                 // A repeated name does not throw. The last occurrence wins.
                 if (_dados.ContainsKey(nome))
                     _dados[nome] = valor(partes);

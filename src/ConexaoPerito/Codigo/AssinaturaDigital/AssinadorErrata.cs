@@ -38,6 +38,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
         public X509Certificate2 getListaCertificados(int LER_ID, FileInfo _pathOriginal, bool LPE_RELATOR) {
             X509Certificate2 _certificado = new System.Security.Cryptography.X509Certificates.X509Certificate2();
             X509Store store = null;
+            PdfReader _pdfLeitura = null;
+            FileStream _caminhoPdf = null;
             try {
                 store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.OpenExistingOnly);
@@ -60,11 +62,10 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                     // for the whole of its last day.
                     if (DateTime.Now <= dataValidadeCertificao) {
                         // Takes the CN from a subject such as "CN=Name, OU=X", which gives "Name".
-                        // A subject with no comma makes IndexOf return -1, and Substring then
-                        // throws.
+                        // A subject with no comma, such as "CN=Name", gives the whole name.
                         String _nomeCertificado = _certificado.SubjectName.Name.Replace("CN=", "");
                         int indicePosicao = _nomeCertificado.IndexOf(",");
-                        String _nomeCertificadoConferencia = _nomeCertificado.Substring(0, indicePosicao);
+                        String _nomeCertificadoConferencia = indicePosicao < 0 ? _nomeCertificado : _nomeCertificado.Substring(0, indicePosicao);
                         ConexaoPeritoClient conexaoPeritoWcf = new ConexaoPeritoClient(); ;
                         conexaoPeritoWcf.buscaPorAssinaturaFuncionario(Aplicacao.usuario.login);
                         // The comparison is exact and case-sensitive against the name the service
@@ -83,11 +84,11 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                                 _arquivoPdf = new Byte[fs.Length];
                                 fs.Read(_arquivoPdf, 0, Convert.ToInt32(fs.Length));
                             }
-                            PdfReader _pdfLeitura = new PdfReader(_arquivoPdf);
+                            _pdfLeitura = new PdfReader(_arquivoPdf);
                             // Builds "%APPDATA%\Conexao Perito\temp\ Errata Assinada
                             // <LER_ID>.pdf". Note the leading space in the file name.
                             string _assinadoPath = Path.Combine(System.Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito") + String.Format("\\temp"), (" Errata Assinada " + LER_ID.ToString()) + ".pdf");
-                            FileStream _caminhoPdf = new FileStream(_assinadoPath, FileMode.Create, FileAccess.Write, FileShare.None);
+                            _caminhoPdf = new FileStream(_assinadoPath, FileMode.Create, FileAccess.Write, FileShare.None);
                             // Append mode (true) adds the signature as an incremental update, so
                             // earlier signatures in the file stay valid. '\0' keeps the source PDF
                             // version.
@@ -177,6 +178,9 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                 if (store != null) {
                     store.Close();
                 }
+                // Also after an error that the catches above do not take, so the file is released.
+                _pdfLeitura?.Close();
+                _caminhoPdf?.Close();
             }
             return _certificado;
         }

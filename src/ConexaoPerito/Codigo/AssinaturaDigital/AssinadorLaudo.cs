@@ -45,6 +45,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
         {
             X509Store store = null;
             X509Certificate2 chosencert = null;
+            PdfReader reader1 = null;
+            FileStream saida = null;
             bool envioVisualizacaoConcluido = false;
             var etapaAtual = "inicializacao";
 
@@ -190,14 +192,14 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                     var Base64 = Convert.ToBase64String(pdf);
                 }
 
-                PdfReader reader1 = new PdfReader(pdf);
+                reader1 = new PdfReader(pdf);
                 // The file name starts with a space, " Laudo Assinado <REQ_ID>.pdf" (for example "
                 // Laudo Assinado 123.pdf"). ExcluirArquivosDaPasta matches exactly this prefix, so
                 // the two must change together.
                 var pathArquivo = Path.Combine(Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito") + string.Format(@"\temp"), " Laudo Assinado " + REQ_ID.ToString() + ".pdf");
 
 
-                var saida = new FileStream(pathArquivo, FileMode.Create, FileAccess.Write, FileShare.None);
+                saida = new FileStream(pathArquivo, FileMode.Create, FileAccess.Write, FileShare.None);
                 // Append mode writes the signature as an incremental update after the original
                 // bytes. Signatures already in the downloaded report therefore stay valid, which
                 // lets several experts sign the same report one after another.
@@ -405,8 +407,11 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
             }
             finally
             {
-                // The store is closed on every path, including the early returns inside the try.
+                // The store, the reader and the output file are closed on every path, including the
+                // early returns inside the try and the errors the catches report.
                 store?.Close();
+                reader1?.Close();
+                saida?.Close();
             }
 
             if (!envioVisualizacaoConcluido)
@@ -421,9 +426,9 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
         /// <summary>
         /// Runs the same service calls as the signing flow, each in its own try, so one failure is
         /// logged and the next step still runs. The whole report is logged and shown at the end. No
-        /// certificate is selected and nothing is signed. registraCarimboLaudo is skipped, but
-        /// enviaLaudoAssinado or visualizaLaudoAssinado, and LaudoAssinadoPerito, are really called
-        /// with the given file.
+        /// certificate is selected and nothing is signed. The steps that change data on the service
+        /// (registraCarimboLaudo, enviaLaudoAssinado or visualizaLaudoAssinado, and
+        /// LaudoAssinadoPerito) are skipped.
         /// </summary>
         public void getListaCertificadosDiagnostico(int REQ_ID, FileInfo _pathOriginal, bool LPE_RELATOR)
         {
@@ -507,18 +512,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                     diagnostico.AppendLine($"  URL base: {url}");
                     diagnostico.AppendLine($"  Arquivo: {_pathOriginal.FullName} ({_pathOriginal.Length} bytes)");
                     diagnostico.AppendLine($"  LPE_RELATOR: {LPE_RELATOR}");
-
-                    var frm = new FrmPrincipal();
-                    if (LPE_RELATOR == true)
-                    {
-                        bool resultado = frm.enviaLaudoAssinado(_pathOriginal, REQ_ID);
-                        diagnostico.AppendLine($"  OK -> resultado: {resultado}");
-                    }
-                    else
-                    {
-                        bool resultado = frm.visualizaLaudoAssinado(_pathOriginal, REQ_ID, LPE_RELATOR);
-                        diagnostico.AppendLine($"  OK -> resultado: {resultado}");
-                    }
+                    diagnostico.AppendLine($"  SKIP (nao altera dados em modo diagnostico)");
                 }
                 catch (Exception exEtapa)
                 {
@@ -542,17 +536,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                 if (!LPE_RELATOR)
                 {
                     etapaAtual = "LaudoAssinadoPerito";
-                    diagnostico.AppendLine($"[ETAPA] {etapaAtual}...");
-                    try
-                    {
-                        Aplicacao.conexaoPeritoWcf.LaudoAssinadoPerito(REQ_ID, Aplicacao.usuario.login, Aplicacao.usuario.senha);
-                        diagnostico.AppendLine($"  OK");
-                    }
-                    catch (Exception exEtapa)
-                    {
-                        diagnostico.AppendLine($"  ERRO -> {exEtapa.GetType().Name}: {exEtapa.Message}");
-                        LogErroEtapa(REQ_ID, etapaAtual, "Falha na chamada WCF.", exEtapa);
-                    }
+                    diagnostico.AppendLine($"[ETAPA] {etapaAtual} -> SKIP (nao altera dados em modo diagnostico)");
                 }
                 else
                 {
@@ -584,6 +568,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
         {
             var resultado = new X509Certificate2();
             X509Store store = null;
+            PdfReader reader1 = null;
+            FileStream saida = null;
             try
             {
                 store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
@@ -644,11 +630,11 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                                     var Base64 = Convert.ToBase64String(pdf);
                                 }
 
-                                PdfReader reader1 = new PdfReader(pdf);
+                                reader1 = new PdfReader(pdf);
                                 var pathArquivo = Path.Combine(Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito") + string.Format(@"\temp"), " Laudo Assinado " + REQ_ID.ToString() + ".pdf");
 
 
-                                var saida = new FileStream(pathArquivo, FileMode.Create, FileAccess.Write, FileShare.None);
+                                saida = new FileStream(pathArquivo, FileMode.Create, FileAccess.Write, FileShare.None);
                                 PdfStamper stamper = PdfStamper.CreateSignature(reader1, saida, '\0', null, true);
 
                                 int qtdperitos = cliente.buscaPorListaReq_id(Convert.ToInt32(REQ_ID));
@@ -806,6 +792,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                 {
                     store.Close();
                 }
+                reader1?.Close();
+                saida?.Close();
             }
             return resultado;
         }

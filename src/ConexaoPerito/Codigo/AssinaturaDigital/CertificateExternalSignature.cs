@@ -2,6 +2,8 @@ using System;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using iTextSharp.text.pdf.security;
+using Org.BouncyCastle.Asn1;
+using Org.BouncyCastle.Math;
 
 namespace ConexaoPerito.Codigo.AssinaturaDigital
 {
@@ -79,8 +81,15 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                 return _rsaKey.SignData(message, hashAlg, RSASignaturePadding.Pkcs1);
 
             if (_ecdsaKey != null)
-                // ECDSA P-256/P-384: SignData calcula o hash da mensagem e o assina
-                return _ecdsaKey.SignData(message, hashAlg);
+            {
+                // ECDSA P-256/P-384: SignData calcula o hash da mensagem e o assina. Devolve r||s,
+                // e o contêiner CMS espera a sequência DER de r e s.
+                byte[] rs = _ecdsaKey.SignData(message, hashAlg);
+                int metade = rs.Length / 2;
+                return new DerSequence(
+                    new DerInteger(new BigInteger(1, rs, 0, metade)),
+                    new DerInteger(new BigInteger(1, rs, metade, metade))).GetDerEncoded();
+            }
 
             // Reached when neither key was found, including a certificate with no accessible
             // private key; construction succeeds and the failure surfaces only at signing.
