@@ -1,7 +1,8 @@
 // Stand-in for iTextSharp 5's iTextSharp.text.pdf.security IExternalSignature, DigestAlgorithms,
 // CryptoStandard and MakeSignature.SignDetached, written from the project's callers
 // (AssinadorLaudo, AssinadorErrata, CertificateExternalSignature). Detached CMS SignedData built
-// with BouncyCastle; RSA (PKCS#1 v1.5) and ECDSA keys; no CRL/OCSP/timestamp.
+// with BouncyCastle; RSA (PKCS#1 v1.5) and ECDSA keys, the signature taken as the
+// IExternalSignature returns it (DER for ECDSA); no CRL/OCSP/timestamp.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +10,6 @@ using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.Cms;
 using PkcsObjectIdentifiers = Org.BouncyCastle.Asn1.Pkcs.PkcsObjectIdentifiers;
 using Org.BouncyCastle.Asn1.X509;
-using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Security;
 using X509Certificate = Org.BouncyCastle.X509.X509Certificate;
 using CmsAttribute = Org.BouncyCastle.Asn1.Cms.Attribute;
@@ -74,22 +74,12 @@ namespace iTextSharp.text.pdf.security
                 }
                 var signedAttrs = new DerSet(attrs);
                 byte[] sig = externalSignature.Sign(signedAttrs.GetEncoded(Asn1Encodable.Der));
-                if (key == "ECDSA") sig = EcdsaToDer(sig);
                 var si = new SignerInfo(new SignerIdentifier(new IssuerAndSerialNumber(signer.Issuer, signer.SerialNumber)),
                     digestAlg, signedAttrs, sigAlg, new DerOctetString(sig), (Asn1Set)null);
                 var sd = new SignedData(new DerSet(digestAlg), new ContentInfo(CmsObjectIdentifiers.Data, null),
                     new DerSet(certs.ToArray()), (Asn1Set)null, new DerSet(si));
                 return new ContentInfo(CmsObjectIdentifiers.SignedData, sd).GetEncoded(Asn1Encodable.Der);
             });
-        }
-
-        /// <summary>.NET's ECDsa gives r||s (IEEE P1363); CMS wants DER SEQUENCE { r, s }.</summary>
-        static byte[] EcdsaToDer(byte[] s)
-        {
-            bool der = s.Length > 2 && s[0] == 0x30 && (s[1] == s.Length - 2 || (s[1] == 0x81 && s[2] == s.Length - 3));
-            if (der || s.Length % 2 != 0) return s;
-            int n = s.Length / 2;
-            return new DerSequence(new DerInteger(new BigInteger(1, s, 0, n)), new DerInteger(new BigInteger(1, s, n, n))).GetEncoded(Asn1Encodable.Der);
         }
     }
 }
