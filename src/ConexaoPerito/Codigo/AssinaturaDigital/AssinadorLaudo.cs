@@ -45,7 +45,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
         {
             X509Store store = null;
             X509Certificate2 chosencert = null;
-            PdfReader reader1 = null;
+            PdfReader reader = null;
             FileStream saida = null;
             bool envioVisualizacaoConcluido = false;
             var etapaAtual = "inicializacao";
@@ -177,9 +177,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
 
                 foreach (X509ChainElement chainElement in chain.ChainElements)
                 {
-                    var cert = (System.Security.Cryptography.X509Certificates.X509Certificate)chainElement.Certificate;
-                    var bouncy = DotNetUtilities.FromX509Certificate(cert);
-                    lstchain.Add(bouncy);
+                    lstchain.Add(DotNetUtilities.FromX509Certificate(chainElement.Certificate));
                 }
 
                 byte[] pdf = null;
@@ -189,39 +187,38 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                     // Convert.ToInt32 throws OverflowException for files of 2 GB or more, and that
                     // is reported by the generic catch.
                     fs.Read(pdf, 0, Convert.ToInt32(fs.Length));
-                    var Base64 = Convert.ToBase64String(pdf);
                 }
 
-                reader1 = new PdfReader(pdf);
+                reader = new PdfReader(pdf);
                 // The file name starts with a space, " Laudo Assinado <REQ_ID>.pdf" (for example "
                 // Laudo Assinado 123.pdf"). ExcluirArquivosDaPasta matches exactly this prefix, so
                 // the two must change together.
-                var pathArquivo = Path.Combine(Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito") + string.Format(@"\temp"), " Laudo Assinado " + REQ_ID.ToString() + ".pdf");
+                var pathArquivo = Path.Combine(Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito") + @"\temp", " Laudo Assinado " + REQ_ID.ToString() + ".pdf");
 
 
                 saida = new FileStream(pathArquivo, FileMode.Create, FileAccess.Write, FileShare.None);
                 // Append mode writes the signature as an incremental update after the original
                 // bytes. Signatures already in the downloaded report therefore stay valid, which
                 // lets several experts sign the same report one after another.
-                PdfStamper stamper = PdfStamper.CreateSignature(reader1, saida, '\0', null, true);
+                PdfStamper stamper = PdfStamper.CreateSignature(reader, saida, '\0', null, true);
 
 
                 // All page stamps must go onto the stamper before SignDetached. Content added
                 // after signing would be outside the signed revision.
                 etapaAtual = "carimbo_peritos";
-                int qtdperitos = cliente.buscaPorListaReq_id(Convert.ToInt32(REQ_ID));
+                int qtdperitos = cliente.buscaPorListaReq_id(REQ_ID);
                 // With two or more experts, the joint stamp is applied only once per report. It is
                 // applied only when the server answers an explicit false. A null answer skips
                 // stamping, just as true does.
                 if (qtdperitos >= 2)
                 {
-                    bool? carimboLaudo = cliente.verificaCarimboLaudo(Convert.ToInt32(REQ_ID));
+                    bool? carimboLaudo = cliente.verificaCarimboLaudo(REQ_ID);
                     if (carimboLaudo.HasValue == true && carimboLaudo.Value == false)
                     {
-                        // The current user's signature name is prepended separately on line 209.
+                        // The current user's signature name is prepended separately below.
                         // This list holds the other names and is joined with ", ", for example "A,
                         // B" giving "...PERITOS: X, A, B".
-                        string[] assinaturas = cliente.buscaTodasAssinaturasLaudo(Convert.ToInt32(REQ_ID), Aplicacao.usuario.login);
+                        string[] assinaturas = cliente.buscaTodasAssinaturasLaudo(REQ_ID, Aplicacao.usuario.login);
                         List<string> listaString = new List<string>();
                         for (int i = 0; i < assinaturas.Length; i++)
                         {
@@ -242,14 +239,14 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
 
                         var peritoCarimbo = "ASSINADO ELETRONICAMENTE PELOS PERITOS: " + cliente.buscaPorAssinaturaFuncionario(Aplicacao.usuario.login) + ", " + peritos;
                         var textocarimbo = "EM " + data + "(HORA LOCAL) -  (Lei 11.419/2006)";
-                        int paginas = reader1.NumberOfPages;
+                        int paginas = reader.NumberOfPages;
 
                         // The stamp is recorded on the server only when every page was stamped, so
                         // a failed attempt leaves the report eligible for stamping next time. A
                         // failure does not stop the signing that follows.
-                        if (addCarimboUmPerito(stamper, reader1, peritoCarimbo, textocarimbo, paginas))
+                        if (addCarimboUmPerito(stamper, reader, peritoCarimbo, textocarimbo, paginas))
                         {
-                            cliente.registraCarimboLaudo(Convert.ToInt32(REQ_ID));
+                            cliente.registraCarimboLaudo(REQ_ID);
                         }
                         else
                         {
@@ -264,7 +261,6 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                 // preview.
                 foreach (X509Certificate2 item in certificadosSelecionados)
                 {
-                    _ = item;
                     try
                     {
                         using (CertificateExternalSignature externalSignature = new CertificateExternalSignature(chosencert, "SHA-256"))
@@ -282,9 +278,9 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
 
                                 var peritoCarimbo = "ASSINADO ELETRONICAMENTE PELO PERITO: " + perito;
                                 var textocarimbo = "EM " + data + " (HORA LOCAL) -  (Lei 11.419/2006)";
-                                int paginas = reader1.NumberOfPages;
+                                int paginas = reader.NumberOfPages;
 
-                                if (!addCarimboUmPerito(stamper, reader1, peritoCarimbo, textocarimbo, paginas))
+                                if (!addCarimboUmPerito(stamper, reader, peritoCarimbo, textocarimbo, paginas))
                                 {
                                     MessageBox.Show("Erro ao carimbar Laudo com 1 perito", "Atenção");
                                 }
@@ -305,14 +301,11 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                                 // Both reader and output stream must be closed before the file is
                                 // read back. Otherwise the FileShare.None handle on saida blocks
                                 // both the read and the upload.
-                                if (reader1 != null)
-                                    reader1.Close();
+                                if (reader != null)
+                                    reader.Close();
 
                                 if (saida != null)
                                     saida.Close();
-
-
-                                byte[] assinado2 = File.ReadAllBytes(pathArquivo);
 
                                 FileInfo relatório = new FileInfo(pathArquivo);
                                 FrmPrincipal frm = new FrmPrincipal();
@@ -324,8 +317,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                                 {
                                     if (frm.enviaLaudoAssinado(relatório, REQ_ID))
                                     {
-                                        byte[] pdf2 = cliente.buscaPdfPorReq_id(Convert.ToInt32(REQ_ID));
-                                        ArquivoExtencoes.visualizadorPdfPorByte(pdf2);
+                                        byte[] pdfAssinado = cliente.buscaPdfPorReq_id(REQ_ID);
+                                        ArquivoExtencoes.visualizadorPdfPorByte(pdfAssinado);
                                         envioVisualizacaoConcluido = true;
                                     }
                                 }
@@ -333,8 +326,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                                 {
                                     if (frm.visualizaLaudoAssinado(relatório, REQ_ID, LPE_RELATOR))
                                     {
-                                        byte[] pdf2 = cliente.buscaPdfPorReq_id(Convert.ToInt32(REQ_ID));
-                                        ArquivoExtencoes.visualizadorPdfPorByte(pdf2);
+                                        byte[] pdfAssinado = cliente.buscaPdfPorReq_id(REQ_ID);
+                                        ArquivoExtencoes.visualizadorPdfPorByte(pdfAssinado);
                                         envioVisualizacaoConcluido = true;
                                     }
                                 }
@@ -354,8 +347,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                             {
                                 // A crypto failure during signing closes the handles first, so
                                 // excluiPdF can delete the partial output file.
-                                if (reader1 != null)
-                                    reader1.Close();
+                                if (reader != null)
+                                    reader.Close();
 
                                 if (saida != null)
                                     saida.Close();
@@ -364,16 +357,13 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                                 LogErroEtapa(REQ_ID, "assinatura_pdf", "Erro criptografico durante SignDetached.", exCertificado);
                                 MessageBox.Show("Erro ao assinar Laudo, Por favor tente novamente. \n" + exCertificado.Message, "Atenção");
                             }
-                            finally
-                            {
-                            }
 
                         }
                     }
                     catch (CryptographicException exCert)
                     {
-                        if (reader1 != null)
-                            reader1.Close();
+                        if (reader != null)
+                            reader.Close();
 
                         if (saida != null)
                             saida.Close();
@@ -410,7 +400,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                 // The store, the reader and the output file are closed on every path, including the
                 // early returns inside the try and the errors the catches report.
                 store?.Close();
-                reader1?.Close();
+                reader?.Close();
                 saida?.Close();
             }
 
@@ -459,7 +449,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                 int qtdperitos = 0;
                 try
                 {
-                    qtdperitos = cliente.buscaPorListaReq_id(Convert.ToInt32(REQ_ID));
+                    qtdperitos = cliente.buscaPorListaReq_id(REQ_ID);
                     diagnostico.AppendLine($"  OK -> qtdPeritos: {qtdperitos}");
                 }
                 catch (Exception exEtapa)
@@ -474,7 +464,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                     diagnostico.AppendLine($"[ETAPA] {etapaAtual}...");
                     try
                     {
-                        bool? carimboLaudo = cliente.verificaCarimboLaudo(Convert.ToInt32(REQ_ID));
+                        bool? carimboLaudo = cliente.verificaCarimboLaudo(REQ_ID);
                         diagnostico.AppendLine($"  OK -> carimbado: {carimboLaudo}");
 
                         if (carimboLaudo.HasValue == true && carimboLaudo.Value == false)
@@ -483,7 +473,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                             diagnostico.AppendLine($"[ETAPA] {etapaAtual}...");
                             try
                             {
-                                string[] assinaturas = cliente.buscaTodasAssinaturasLaudo(Convert.ToInt32(REQ_ID), Aplicacao.usuario.login);
+                                string[] assinaturas = cliente.buscaTodasAssinaturasLaudo(REQ_ID, Aplicacao.usuario.login);
                                 // A null array is logged as an empty list instead of throwing.
                                 diagnostico.AppendLine($"  OK -> assinaturas: {string.Join(", ", assinaturas ?? new string[0])}");
                             }
@@ -524,7 +514,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                 diagnostico.AppendLine($"[ETAPA] {etapaAtual}...");
                 try
                 {
-                    byte[] pdfRetorno = cliente.buscaPdfPorReq_id(Convert.ToInt32(REQ_ID));
+                    byte[] pdfRetorno = cliente.buscaPdfPorReq_id(REQ_ID);
                     diagnostico.AppendLine($"  OK -> tamanho PDF: {(pdfRetorno != null ? pdfRetorno.Length.ToString() + " bytes" : "(nulo)")}");
                 }
                 catch (Exception exEtapa)
@@ -552,9 +542,9 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                 LogErroEtapa(REQ_ID, etapaAtual, "Erro geral no diagnostico.", ex);
             }
 
-            string resultado2 = diagnostico.ToString();
-            LogErro(resultado2);
-            MessageBox.Show(resultado2, "Diagnostico de Assinatura - REQ_ID " + REQ_ID.ToString());
+            string resultado = diagnostico.ToString();
+            LogErro(resultado);
+            MessageBox.Show(resultado, "Diagnostico de Assinatura - REQ_ID " + REQ_ID.ToString());
         }
 
         /// <summary>
@@ -568,18 +558,18 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
         {
             var resultado = new X509Certificate2();
             X509Store store = null;
-            PdfReader reader1 = null;
+            PdfReader reader = null;
             FileStream saida = null;
             try
             {
                 store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.OpenExistingOnly);
 
-                X509Certificate2Collection coll = (X509Certificate2Collection)store.Certificates;
+                X509Certificate2Collection coll = store.Certificates;
                 X509Certificate2Collection cLista =
-                 (X509Certificate2Collection)coll.Find(X509FindType.FindByTimeValid, DateTime.Now, false);
+                 coll.Find(X509FindType.FindByTimeValid, DateTime.Now, false);
                 X509Certificate2Collection cLista2 =
-                 (X509Certificate2Collection)coll.Find(X509FindType.FindByKeyUsage, X509KeyUsageFlags.DigitalSignature, false);
+                 coll.Find(X509FindType.FindByKeyUsage, X509KeyUsageFlags.DigitalSignature, false);
 
 
                 X509Certificate2Collection collection =
@@ -617,9 +607,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
 
                                 foreach (X509ChainElement chainElement in chain.ChainElements)
                                 {
-                                    var cert = (System.Security.Cryptography.X509Certificates.X509Certificate)chainElement.Certificate;
-                                    var bouncy = DotNetUtilities.FromX509Certificate(cert);
-                                    lstchain.Add(bouncy);
+                                    lstchain.Add(DotNetUtilities.FromX509Certificate(chainElement.Certificate));
                                 }
 
                                 byte[] pdf = null;
@@ -627,23 +615,22 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                                 {
                                     pdf = new byte[fs.Length];
                                     fs.Read(pdf, 0, Convert.ToInt32(fs.Length));
-                                    var Base64 = Convert.ToBase64String(pdf);
                                 }
 
-                                reader1 = new PdfReader(pdf);
-                                var pathArquivo = Path.Combine(Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito") + string.Format(@"\temp"), " Laudo Assinado " + REQ_ID.ToString() + ".pdf");
+                                reader = new PdfReader(pdf);
+                                var pathArquivo = Path.Combine(Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito") + @"\temp", " Laudo Assinado " + REQ_ID.ToString() + ".pdf");
 
 
                                 saida = new FileStream(pathArquivo, FileMode.Create, FileAccess.Write, FileShare.None);
-                                PdfStamper stamper = PdfStamper.CreateSignature(reader1, saida, '\0', null, true);
+                                PdfStamper stamper = PdfStamper.CreateSignature(reader, saida, '\0', null, true);
 
-                                int qtdperitos = cliente.buscaPorListaReq_id(Convert.ToInt32(REQ_ID));
+                                int qtdperitos = cliente.buscaPorListaReq_id(REQ_ID);
                                 if (qtdperitos >= 2)
                                 {
-                                    bool? carimboLaudo = cliente.verificaCarimboLaudo(Convert.ToInt32(REQ_ID));
+                                    bool? carimboLaudo = cliente.verificaCarimboLaudo(REQ_ID);
                                     if (carimboLaudo.HasValue == true && carimboLaudo.Value == false)
                                     {
-                                        string[] assinaturas = cliente.buscaTodasAssinaturasLaudo(Convert.ToInt32(REQ_ID), Aplicacao.usuario.login);
+                                        string[] assinaturas = cliente.buscaTodasAssinaturasLaudo(REQ_ID, Aplicacao.usuario.login);
                                         List<string> listaString = new List<string>();
                                         for (int i = 0; i < assinaturas.Length; i++)
                                         {
@@ -664,11 +651,11 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
 
                                         var peritoCarimbo = "ASSINADO ELETRONICAMENTE PELOS PERITOS: " + cliente.buscaPorAssinaturaFuncionario(Aplicacao.usuario.login) + ", " + peritos;
                                         var textocarimbo = "EM " + data + "(HORA LOCAL) -  (Lei 11.419/2006)";
-                                        int paginas = reader1.NumberOfPages;
+                                        int paginas = reader.NumberOfPages;
 
-                                        if (addCarimboUmPerito(stamper, reader1, peritoCarimbo, textocarimbo, paginas))
+                                        if (addCarimboUmPerito(stamper, reader, peritoCarimbo, textocarimbo, paginas))
                                         {
-                                            cliente.registraCarimboLaudo(Convert.ToInt32(REQ_ID));
+                                            cliente.registraCarimboLaudo(REQ_ID);
                                         }
                                         else
                                         {
@@ -680,7 +667,6 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
 
                                 foreach (X509Certificate2 item in collection)
                                 {
-                                    _ = item;
                                     try
                                     {
                                         using (CertificateExternalSignature externalSignature = new CertificateExternalSignature(resultado, "SHA-256"))
@@ -695,9 +681,9 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
 
                                                 var peritoCarimbo = "ASSINADO ELETRONICAMENTE PELO PERITO: " + perito;
                                                 var textocarimbo = "EM " + data + " (HORA LOCAL) -  (Lei 11.419/2006)";
-                                                int paginas = reader1.NumberOfPages;
+                                                int paginas = reader.NumberOfPages;
 
-                                                if (!addCarimboUmPerito(stamper, reader1, peritoCarimbo, textocarimbo, paginas))
+                                                if (!addCarimboUmPerito(stamper, reader, peritoCarimbo, textocarimbo, paginas))
                                                 {
                                                     MessageBox.Show("Erro ao carimbar Laudo com 1 perito", "Atenção");
                                                 }
@@ -711,14 +697,11 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                                                 MakeSignature.SignDetached(appearance, externalSignature, lstchain, null, null, null, 0, CryptoStandard.CADES);
 
 
-                                                if (reader1 != null)
-                                                    reader1.Close();
+                                                if (reader != null)
+                                                    reader.Close();
 
                                                 if (saida != null)
                                                     saida.Close();
-
-
-                                                byte[] assinado2 = File.ReadAllBytes(pathArquivo);
 
                                                 FileInfo relatório = new FileInfo(pathArquivo);
                                                 FrmPrincipal frm = new FrmPrincipal();
@@ -727,16 +710,16 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                                                 {
                                                     if (frm.enviaLaudoAssinado(relatório, REQ_ID))
                                                     {
-                                                        byte[] pdf2 = cliente.buscaPdfPorReq_id(Convert.ToInt32(REQ_ID));
-                                                        ArquivoExtencoes.visualizadorPdfPorByte(pdf2);
+                                                        byte[] pdfAssinado = cliente.buscaPdfPorReq_id(REQ_ID);
+                                                        ArquivoExtencoes.visualizadorPdfPorByte(pdfAssinado);
                                                     }
                                                 }
                                                 else
                                                 {
                                                     if (frm.visualizaLaudoAssinado(relatório, REQ_ID, LPE_RELATOR))
                                                     {
-                                                        byte[] pdf2 = cliente.buscaPdfPorReq_id(Convert.ToInt32(REQ_ID));
-                                                        ArquivoExtencoes.visualizadorPdfPorByte(pdf2);
+                                                        byte[] pdfAssinado = cliente.buscaPdfPorReq_id(REQ_ID);
+                                                        ArquivoExtencoes.visualizadorPdfPorByte(pdfAssinado);
                                                     }
                                                 }
 
@@ -744,8 +727,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                                             }
                                             catch (CryptographicException exCertificado)
                                             {
-                                                if (reader1 != null)
-                                                    reader1.Close();
+                                                if (reader != null)
+                                                    reader.Close();
 
                                                 if (saida != null)
                                                     saida.Close();
@@ -754,16 +737,13 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
 
                                                 MessageBox.Show("Erro ao assinar Laudo, Por favor tente novamente. \n" + exCertificado.Message, "Atenção");
                                             }
-                                            finally
-                                            {
-                                            }
 
                                         }
                                     }
                                     catch (CryptographicException)
                                     {
-                                        if (reader1 != null)
-                                            reader1.Close();
+                                        if (reader != null)
+                                            reader.Close();
 
                                         if (saida != null)
                                             saida.Close();
@@ -792,7 +772,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                 {
                     store.Close();
                 }
-                reader1?.Close();
+                reader?.Close();
                 saida?.Close();
             }
             return resultado;
@@ -934,8 +914,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
 
                         // This is a standard Type 1 font in CP1252 and is not embedded. Names are
                         // limited to what CP1252 can encode, and the viewer supplies the glyphs.
-                        var fonteaTimes = new Font(BaseFont.CreateFont("Times-Roman", BaseFont.CP1252, BaseFont.NOT_EMBEDDED), 8);
-                        fonteaTimes.SetColor(60, 60, 60);
+                        var fonteTimes = new Font(BaseFont.CreateFont("Times-Roman", BaseFont.CP1252, BaseFont.NOT_EMBEDDED), 8);
+                        fonteTimes.SetColor(60, 60, 60);
 
                         var contentByte = pdfStamper.GetOverContent(i);
                         contentByte.BeginText();
@@ -943,22 +923,20 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
 
                         column.SetSimpleColumn(2408, 80, 10 + area.Width, area.Height, -10, Element.ALIGN_CENTER);
 
-                        Paragraph p = new Paragraph(peritoCarimbo + "\n " + textoCarimbo, fonteaTimes);
+                        Paragraph p = new Paragraph(peritoCarimbo + "\n " + textoCarimbo, fonteTimes);
 
-                        var tabelona = new PdfPTable(1);
-                        PdfPCell cellSpacing = new PdfPCell();
-
-                        cellSpacing = new PdfPCell(p);
+                        var tabela = new PdfPTable(1);
+                        PdfPCell celula = new PdfPCell(p);
                         // The cell height is fixed to the A4 height whatever the real page size
                         // is, so the rotated text spans that length.
-                        cellSpacing.FixedHeight = PageSize.A4.Height;
+                        celula.FixedHeight = PageSize.A4.Height;
 
-                        cellSpacing.Border = Rectangle.NO_BORDER;
-                        cellSpacing.HorizontalAlignment = Element.ALIGN_CENTER;
-                        cellSpacing.Rotation = 90;
-                        tabelona.AddCell(cellSpacing);
+                        celula.Border = Rectangle.NO_BORDER;
+                        celula.HorizontalAlignment = Element.ALIGN_CENTER;
+                        celula.Rotation = 90;
+                        tabela.AddCell(celula);
 
-                        column.AddElement(tabelona);
+                        column.AddElement(tabela);
 
                         contentByte.EndText();
                         // Go() lays the table out into the column. Returning false from the
@@ -969,8 +947,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
                     {
                         Rectangle area = new Rectangle(50, 3, 660, 570);
 
-                        var fonteaTimes = new Font(BaseFont.CreateFont("Times-Roman", BaseFont.CP1252, BaseFont.NOT_EMBEDDED), 8);
-                        fonteaTimes.SetColor(60, 60, 60);
+                        var fonteTimes = new Font(BaseFont.CreateFont("Times-Roman", BaseFont.CP1252, BaseFont.NOT_EMBEDDED), 8);
+                        fonteTimes.SetColor(60, 60, 60);
 
                         var contentByte = pdfStamper.GetOverContent(i);
                         contentByte.BeginText();
@@ -978,20 +956,18 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital
 
                         column.SetSimpleColumn(2408, 80, 10 + area.Width, area.Height, -10, Element.ALIGN_CENTER);
 
-                        Paragraph p = new Paragraph(peritoCarimbo + "\n " + textoCarimbo, fonteaTimes);
+                        Paragraph p = new Paragraph(peritoCarimbo + "\n " + textoCarimbo, fonteTimes);
 
-                        var tabelona = new PdfPTable(1);
-                        PdfPCell cellSpacing = new PdfPCell();
+                        var tabela = new PdfPTable(1);
+                        PdfPCell celula = new PdfPCell(p);
+                        celula.FixedHeight = PageSize.A4.Height;
 
-                        cellSpacing = new PdfPCell(p);
-                        cellSpacing.FixedHeight = PageSize.A4.Height;
+                        celula.Border = Rectangle.NO_BORDER;
+                        celula.HorizontalAlignment = Element.ALIGN_CENTER;
+                        celula.Rotation = 90;
+                        tabela.AddCell(celula);
 
-                        cellSpacing.Border = Rectangle.NO_BORDER;
-                        cellSpacing.HorizontalAlignment = Element.ALIGN_CENTER;
-                        cellSpacing.Rotation = 90;
-                        tabelona.AddCell(cellSpacing);
-
-                        column.AddElement(tabelona);
+                        column.AddElement(tabela);
 
                         contentByte.EndText();
                         column.Go();
