@@ -36,10 +36,10 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
         /// had no certificates.
         /// </summary>
         public X509Certificate2 getListaCertificados(int LER_ID, FileInfo _pathOriginal, bool LPE_RELATOR) {
-            X509Certificate2 _certificado = new System.Security.Cryptography.X509Certificates.X509Certificate2();
+            X509Certificate2 _certificado = new X509Certificate2();
             X509Store store = null;
             PdfReader _pdfLeitura = null;
-            FileStream _caminhoPdf = null;
+            FileStream _saidaPdf = null;
             try {
                 store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                 store.Open(OpenFlags.OpenExistingOnly);
@@ -57,16 +57,16 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                     Console.WriteLine("Nenhum certificado esta instalado", "Atenção");
                 } else if (certificadosSelecionado.Count > 0) {
                     _certificado = certificadosSelecionado[0];
-                    DateTime dataValidadeCertificao = _certificado.NotAfter.Date;
+                    DateTime dataValidadeCertificado = _certificado.NotAfter.Date;
                     // Compares against the date part of NotAfter, so a certificate stays usable
                     // for the whole of its last day.
-                    if (DateTime.Now <= dataValidadeCertificao) {
+                    if (DateTime.Now <= dataValidadeCertificado) {
                         // Takes the CN from a subject such as "CN=Name, OU=X", which gives "Name".
                         // A subject with no comma, such as "CN=Name", gives the whole name.
                         String _nomeCertificado = _certificado.SubjectName.Name.Replace("CN=", "");
                         int indicePosicao = _nomeCertificado.IndexOf(",");
                         String _nomeCertificadoConferencia = indicePosicao < 0 ? _nomeCertificado : _nomeCertificado.Substring(0, indicePosicao);
-                        ConexaoPeritoClient conexaoPeritoWcf = new ConexaoPeritoClient(); ;
+                        ConexaoPeritoClient conexaoPeritoWcf = new ConexaoPeritoClient();
                         conexaoPeritoWcf.buscaPorAssinaturaFuncionario(Aplicacao.usuario.login);
                         // The comparison is exact and case-sensitive against the name the service
                         // returns for the login.
@@ -87,13 +87,12 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                             _pdfLeitura = new PdfReader(_arquivoPdf);
                             // Builds "%APPDATA%\Conexao Perito\temp\ Errata Assinada
                             // <LER_ID>.pdf". Note the leading space in the file name.
-                            string _assinadoPath = Path.Combine(System.Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito") + String.Format("\\temp"), (" Errata Assinada " + LER_ID.ToString()) + ".pdf");
-                            _caminhoPdf = new FileStream(_assinadoPath, FileMode.Create, FileAccess.Write, FileShare.None);
+                            string _assinadoPath = Path.Combine(System.Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito") + "\\temp", (" Errata Assinada " + LER_ID.ToString()) + ".pdf");
+                            _saidaPdf = new FileStream(_assinadoPath, FileMode.Create, FileAccess.Write, FileShare.None);
                             // Append mode (true) adds the signature as an incremental update, so
                             // earlier signatures in the file stay valid. '\0' keeps the source PDF
                             // version.
-                            PdfStamper _pdfAssinatura = PdfStamper.CreateSignature(_pdfLeitura, _caminhoPdf, '\0', null, true);
-                            int x = 1;
+                            PdfStamper _pdfAssinatura = PdfStamper.CreateSignature(_pdfLeitura, _saidaPdf, '\0', null, true);
                             // SingleSelection means at most one certificate here, so the body runs
                             // once.
                             foreach (var certificadoSelecionado in certificadosSelecionado) {
@@ -103,16 +102,14 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                                         // The stamp must be written before SignDetached, because
                                         // the signature covers the content as it stands at that
                                         // point.
-                                        if (x == 1) {
-                                            CultureInfo culture = new CultureInfo("pt-BR");
-                                            string dataHoraAssinatura = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss", culture);
-                                            string nomePerito = conexaoPeritoWcf.buscaPorAssinaturaFuncionario(Aplicacao.usuario.login);
-                                            string carimboTextoPerito = "ASSINADO ELETRONICAMENTE PELO PERITO: " + nomePerito;
-                                            string carimboTextoHoraAssinatura = ("EM " + dataHoraAssinatura) + " (HORA LOCAL) -  (Lei 11.419/2006)";
-                                            int numberOfPages = _pdfLeitura.NumberOfPages;
-                                            if (!addCarimboUmPerito(_pdfAssinatura, _pdfLeitura, carimboTextoPerito, carimboTextoHoraAssinatura, numberOfPages)) {
-                                                MessageBox.Show("Erro ao carimbar Laudo com 1 perito", "Atenção");
-                                            }
+                                        CultureInfo culture = new CultureInfo("pt-BR");
+                                        string dataHoraAssinatura = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss", culture);
+                                        string nomePerito = conexaoPeritoWcf.buscaPorAssinaturaFuncionario(Aplicacao.usuario.login);
+                                        string carimboTextoPerito = "ASSINADO ELETRONICAMENTE PELO PERITO: " + nomePerito;
+                                        string carimboTextoHoraAssinatura = ("EM " + dataHoraAssinatura) + " (HORA LOCAL) -  (Lei 11.419/2006)";
+                                        int numberOfPages = _pdfLeitura.NumberOfPages;
+                                        if (!addCarimboUmPerito(_pdfAssinatura, _pdfLeitura, carimboTextoPerito, carimboTextoHoraAssinatura, numberOfPages)) {
+                                            MessageBox.Show("Erro ao carimbar Laudo com 1 perito", "Atenção");
                                         }
                                         signatureAppearance.SignatureRenderingMode = PdfSignatureAppearance.RenderingMode.DESCRIPTION;
                                         try {
@@ -126,10 +123,9 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                                             if (_pdfLeitura != null) {
                                                 _pdfLeitura.Close();
                                             }
-                                            if (_caminhoPdf != null) {
-                                                _caminhoPdf.Close();
+                                            if (_saidaPdf != null) {
+                                                _saidaPdf.Close();
                                             }
-                                            var pdf = File.ReadAllBytes(_assinadoPath);
                                             var dadosInfo = new FileInfo(_assinadoPath);
                                             FrmPrincipal frmPrincipal = new FrmPrincipal();
                                             // A rapporteur (LPE_RELATOR) sends the signed errata.
@@ -137,10 +133,10 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                                             // the copy stored on the service.
                                             if (LPE_RELATOR) {
                                                 if (frmPrincipal.enviaErrataAssinada(dadosInfo, LER_ID)) {
-                                                    ArquivoExtencoes.visualizadorPdfPorByte((conexaoPeritoWcf.buscaPdfErrataPorLER_ID(Convert.ToInt32(LER_ID))));
+                                                    ArquivoExtencoes.visualizadorPdfPorByte(conexaoPeritoWcf.buscaPdfErrataPorLER_ID(LER_ID));
                                                 }
                                             } else if (frmPrincipal.visualizaErrataAssinada(dadosInfo, LER_ID, LPE_RELATOR)) {
-                                                ArquivoExtencoes.visualizadorPdfPorByte((conexaoPeritoWcf.buscaPdfErrataPorLER_ID(Convert.ToInt32(LER_ID))));
+                                                ArquivoExtencoes.visualizadorPdfPorByte(conexaoPeritoWcf.buscaPdfErrataPorLER_ID(LER_ID));
                                             }
                                             // Clears the temp files, including the signed copy,
                                             // once it has been handed off.
@@ -149,8 +145,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                                             if (_pdfLeitura != null) {
                                                 _pdfLeitura.Close();
                                             }
-                                            if (_caminhoPdf != null) {
-                                                _caminhoPdf.Close();
+                                            if (_saidaPdf != null) {
+                                                _saidaPdf.Close();
                                             }
                                             excluiPdF();
                                             MessageBox.Show("Erro ao assinar Errata, Por favor tente novamente. \n" + ex.Message, "Atenção");
@@ -160,8 +156,8 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                                     if (_pdfLeitura != null) {
                                         _pdfLeitura.Close();
                                     }
-                                    if (_caminhoPdf != null) {
-                                        _caminhoPdf.Close();
+                                    if (_saidaPdf != null) {
+                                        _saidaPdf.Close();
                                     }
                                     excluiPdF();
                                     MessageBox.Show("Token não esta conectado no computador ou não é o mesmo selecionado", "Verifique seu Token");
@@ -180,7 +176,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                 }
                 // Also after an error that the catches above do not take, so the file is released.
                 _pdfLeitura?.Close();
-                _caminhoPdf?.Close();
+                _saidaPdf?.Close();
             }
             return _certificado;
         }
@@ -208,12 +204,11 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                         ct.SetSimpleColumn(2408, 80, 10 + rect.Width, rect.Height, -10, Element.ALIGN_CENTER);
                         Paragraph p = new Paragraph((peritoCarimbo + "\n ") + textoCarimbo, times);
                         PdfPTable table = new PdfPTable(1);
-                        PdfPCell cell = null;
-                        cell = new PdfPCell(p);
+                        PdfPCell cell = new PdfPCell(p);
                         // The cell height is fixed to the A4 height whatever the real page size
                         // is.
                         cell.FixedHeight = PageSize.A4.Height;
-                        cell.Border = 0;
+                        cell.Border = Rectangle.NO_BORDER;
                         cell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // A rotation of 90 makes the stamp read vertically along the page margin.
                         cell.Rotation = 90;
@@ -233,10 +228,9 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
                         ct.SetSimpleColumn(2408, 80, 10 + rect.Width, rect.Height, -10, Element.ALIGN_CENTER);
                         Paragraph p = new Paragraph((peritoCarimbo + "\n ") + textoCarimbo, times);
                         PdfPTable table = new PdfPTable(1);
-                        PdfPCell cell = null;
-                        cell = new PdfPCell(p);
+                        PdfPCell cell = new PdfPCell(p);
                         cell.FixedHeight = PageSize.A4.Height;
-                        cell.Border = 0;
+                        cell.Border = Rectangle.NO_BORDER;
                         cell.HorizontalAlignment = Element.ALIGN_CENTER;
                         cell.Rotation = 90;
                         table.AddCell(cell);
@@ -257,7 +251,7 @@ namespace ConexaoPerito.Codigo.AssinaturaDigital {
         /// </summary>
         public void excluiPdF() {
             string path = System.Environment.ExpandEnvironmentVariables("%APPDATA%\\Conexao Perito");
-            DirectoryInfo dir = new DirectoryInfo(path + String.Format("\\temp"));
+            DirectoryInfo dir = new DirectoryInfo(path + "\\temp");
             FileInfo[] files = dir.GetFiles();
             foreach (FileInfo file in files) {
                 if (!verificaArquivoEmProcesso(file.FullName)) {

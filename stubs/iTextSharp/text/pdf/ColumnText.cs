@@ -15,8 +15,7 @@ namespace iTextSharp.text.pdf
     public class PdfPCell : Rectangle
     {
         internal readonly Paragraph Content;
-        public PdfPCell() : base(0, 0, 0, 0) { }
-        public PdfPCell(Paragraph p) : this() { Content = p; }
+        public PdfPCell(Paragraph p) : base(0, 0, 0, 0) { Content = p; }
         public float FixedHeight { get; set; }
         public int HorizontalAlignment { get; set; }
         public int Rotation { get; set; }
