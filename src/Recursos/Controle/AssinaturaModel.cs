@@ -8,7 +8,7 @@ namespace Recursos.Controle
     /// Only the owner name shows in the debugger; the other signature details are not in the
     /// display.
     /// </summary>
-    [DebuggerDisplay("Proprietário: {nomeProprietario}")]
+    [DebuggerDisplay("Proprietário: {nomeAssinatura}")]
     public class AssinaturaModel
     {
         public string nomeAssinatura { get; internal set; }
